@@ -24,6 +24,7 @@ internal static class SettingKeys
     public const string LastRunTime = "LastRunTime";
     public const string RunAtStartup = "RunAtStartup";
     public const string ManualSendFilter = "ManualSendFilter";
+    public const string TimerFilter = "TimerFilter";
 
     public static string ResultCompositionUid(string receptionId) => "Result:" + receptionId + ":CompositionUID";
 }

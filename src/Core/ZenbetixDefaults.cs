@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 
 namespace Zenbetix.Core;
 
@@ -9,14 +10,16 @@ internal static class ZenbetixDefaults
     public const string TokenProxyUsername = "<proxy-username>";
     public const string TokenProxyPassword = "<proxy-password>";
 
-    public static string TokenProxyBaseUrl => IsWindows7OrOlder() ? TokenProxyLegacyIpBaseUrl : TokenProxyDomainBaseUrl;
+    public static string TokenProxyBaseUrl => IsWindows7OrOlder() ? TokenProxyLegacyIpBaseUrl : Setting("TokenProxyBaseUrl", TokenProxyDomainBaseUrl);
     public static string TokenProxyAuthUrl => TokenProxyBaseUrl + "/AuthHelpers";
     public static string TokenProxyZenbetixTokenUrl => TokenProxyBaseUrl + "/ZenbetixToken";
     public static string ProxyAdmissionUrl => TokenProxyBaseUrl + "/ZenbetixGateway/Admission";
     public static string ProxyLabResultUrl => TokenProxyBaseUrl + "/ZenbetixGateway/LabResult";
-    public const string DirectZenbetixTokenUrl = "https://apigateway.behdasht.gov.ir/oauth/token";
-    public const string DirectLabResultUrl = "https://apigateway.behdasht.gov.ir/api/client/apim/v1/zenbetix/gwlaboratoryresult/LISSaveLaboratoryResult";
-    public const string DirectAdmissionUrl = "https://apigateway.behdasht.gov.ir/api/client/apim/v1/mohmeservices/gwHisLive/HISLiveAdmission";
+    public const string DirectGatewayDefaultBaseUrl = "https://apigateway.behdasht.gov.ir";
+    public static string DirectGatewayBaseUrl => Setting("DirectGatewayBaseUrl", DirectGatewayDefaultBaseUrl);
+    public static string DirectZenbetixTokenUrl => DirectGatewayBaseUrl + "/oauth/token";
+    public static string DirectLabResultUrl => DirectGatewayBaseUrl + "/api/client/apim/v1/zenbetix/gwlaboratoryresult/LISSaveLaboratoryResult";
+    public static string DirectAdmissionUrl => DirectGatewayBaseUrl + "/api/client/apim/v1/mohmeservices/gwHisLive/HISLiveAdmission";
 
     public const string SystemId = "<system-id>";
     public const string LocalId = "<local-id>";
@@ -45,6 +48,15 @@ internal static class ZenbetixDefaults
     public const string SqlUserId = "Sa";
     public const string StaticSqlPassword = "<sql-password>";
     public const int MaxPasswordRetryDays = 300;
+
+    /// <summary>
+    /// An address from the program's App.config, or today's address when the setting is blank.
+    /// </summary>
+    public static string Setting(string key, string defaultValue)
+    {
+        var value = ConfigurationManager.AppSettings[key];
+        return string.IsNullOrWhiteSpace(value) ? defaultValue : value.Trim().TrimEnd('/');
+    }
 
     private static bool IsWindows7OrOlder()
     {

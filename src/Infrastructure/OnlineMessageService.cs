@@ -2,12 +2,13 @@ using System;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using Zenbetix.Core;
 
 namespace Zenbetix.Infrastructure;
 
 internal sealed class OnlineMessageService
 {
-    private const string MessageUrl = "https://downloads.example/client/messageV2.txt";
+    private static string MessageUrl => ZenbetixDefaults.Setting("MessageUrl", "https://downloads.example/client/messageV2.txt");
     private static readonly HttpClient HttpClient = new() { Timeout = TimeSpan.FromSeconds(10) };
 
     public async Task<string?> GetMessageAsync(CancellationToken cancellationToken = default)

@@ -8,12 +8,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Zenbetix.Core;
 
 namespace Zenbetix.Infrastructure;
 
 internal sealed class UpdateService : IDisposable
 {
-    private const string UpdateUrl = "https://dl.vendor-api.example/sepasclient/update.xml";
+    private static string UpdateUrl => ZenbetixDefaults.Setting("UpdateUrl", "https://dl.vendor-api.example/sepasclient/update.xml");
     private readonly HttpClient _httpClient = new() { Timeout = TimeSpan.FromSeconds(30) };
     private bool _isUpdating;
     private bool _updateAvailable;
@@ -183,7 +184,7 @@ internal sealed class UpdateService : IDisposable
             WindowStyle = ProcessWindowStyle.Hidden
         });
 
-        Application.Exit();
+        System.Windows.Forms.Application.Exit();
     }
 
     private void SetUpdateAvailable(bool available)

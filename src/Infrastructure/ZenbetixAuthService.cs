@@ -98,7 +98,7 @@ namespace Zenbetix.Infrastructure
 
             using (var request = new HttpRequestMessage(
                 HttpMethod.Post,
-                "https://apigateway.behdasht.gov.ir/oauth/token"))
+                ZenbetixDefaults.DirectZenbetixTokenUrl))
             {
                 request.Headers.Authorization = CreateBasicAuthorization(settings.Authorization);
                 // The form content is disposed together with the request.
@@ -131,8 +131,8 @@ namespace Zenbetix.Infrastructure
             string body = JsonConvert.SerializeObject(new Dictionary<string, object>
             {
                 ["id"] = 0,
-                ["name"] = "YOUR_PROXY_USERNAME",
-                ["password"] = "YOUR_PROXY_PASSWORD"
+                ["name"] = ZenbetixDefaults.TokenProxyUsername,
+                ["password"] = ZenbetixDefaults.TokenProxyPassword
             });
 
             using (var content = new StringContent(body, Encoding.UTF8, "application/json"))

@@ -1,0 +1,10 @@
+namespace Zenbetix.Core;
+
+internal enum SendFilter
+{
+    Signed,
+    Completed,
+    DeliveredToAnswering,
+    Approved,
+    Beta
+}

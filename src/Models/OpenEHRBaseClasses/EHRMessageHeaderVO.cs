@@ -1,0 +1,6 @@
+namespace Zenbetix.Models.OpenEHRBaseClasses
+{
+    public class EHRMessageHeaderVO
+    {
+    }
+}

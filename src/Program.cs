@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+
+namespace Zenbetix;
+
+internal static class Program
+{
+    [STAThread]
+    private static void Main()
+    {
+        System.Windows.Forms.Application.EnableVisualStyles();
+        System.Windows.Forms.Application.Run(new MainForm());
+    }
+}
