@@ -106,7 +106,7 @@ internal sealed class ZenbetixSendWorkflow
         }
         catch (Exception ex) when (!cancellationToken.IsCancellationRequested)
         {
-            result = new ApiSendResult { StatusCode = "", Message = ex.Message };
+            result = new ApiSendResult { Message = ex.Message };
         }
 
         await KeepResultAsync(reception.Key, result);
