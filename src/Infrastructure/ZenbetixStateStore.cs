@@ -28,7 +28,11 @@ internal sealed class ZenbetixStateStore
         _path = Path.Combine(_folder, "state.json");
     }
 
-    public Task InitializeAsync() => UseAsync(_ => true, save: false);
+    /// <summary>
+    /// Makes the folder and the file when missing. Callers run it often (the status timer every
+    /// second), so an existing file is not read.
+    /// </summary>
+    public Task InitializeAsync() => File.Exists(_path) ? Task.CompletedTask : UseAsync(_ => true, save: false);
 
     public Task<AppSettings> LoadSettingsAsync() => UseAsync(state => new AppSettings
     {
