@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Zenbetix;
@@ -8,7 +9,18 @@ internal static class Program
     [STAThread]
     private static void Main()
     {
+        // One instance: a later start asks the running one to show its window, then leaves.
+        using var instance = new Mutex(true, "Zenbetix", out var isFirst);
+        using var restoreRequest = new EventWaitHandle(false, EventResetMode.AutoReset, "Zenbetix.Restore");
+        if (!isFirst)
+        {
+            restoreRequest.Set();
+            return;
+        }
+
         System.Windows.Forms.Application.EnableVisualStyles();
-        System.Windows.Forms.Application.Run(new MainForm());
+        var mainForm = new MainForm();
+        new Thread(() => { while (restoreRequest.WaitOne()) mainForm.RestoreWindowFromExternalInstance(); }) { IsBackground = true }.Start();
+        System.Windows.Forms.Application.Run(mainForm);
     }
 }
