@@ -108,7 +108,8 @@ public partial class MainForm : Form
 
         try
         {
-            var workflow = CreateWorkflow();
+            using var httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(120) };
+            var workflow = CreateWorkflow(httpClient);
             var progress = new ImmediateProgress<WorkflowProgress>(UpdateProgress);
             var filter = filterItem.Value;
             // ConfigureAwait(true) resumes on the UI thread, which the log and controls below
@@ -160,11 +161,10 @@ public partial class MainForm : Form
         else action();
     }
 
-    private ZenbetixSendWorkflow CreateWorkflow()
+    private ZenbetixSendWorkflow CreateWorkflow(HttpClient httpClient)
     {
-        // One client with a 120-second timeout is shared by authentication and both senders, and
-        // it is built fresh for each run.
-        var httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(120) };
+        // One client with a 120-second timeout is shared by authentication and both senders; each
+        // run builds it fresh and disposes it at its end.
         var store = new ZenbetixStateStore();
         var connectionFactory = new LaboratoryConnectionFactory();
         return new ZenbetixSendWorkflow(
@@ -228,7 +228,7 @@ public partial class MainForm : Form
 
     private void StartSendTimer()
     {
-        ScheduleNextSendExecution();
+        _ = ScheduleNextSendExecution();
         sendTimer.Start();
     }
 
@@ -256,7 +256,7 @@ public partial class MainForm : Form
             _isTimerSendInProgress = false;
             // Runs even when the send threw or settings were disabled, so the schedule keeps
             // advancing.
-            ScheduleNextSendExecution();
+            _ = ScheduleNextSendExecution();
         }
     }
 
@@ -320,16 +320,18 @@ public partial class MainForm : Form
         }
     }
 
-    private void ScheduleNextSendExecution()
+    private async Task ScheduleNextSendExecution()
     {
-        // The next time is computed from freshly loaded settings on a pool thread, not on the UI
+        // Nothing is due until the new time is in place, so no tick reads the past one. The next
+        // time is computed from freshly loaded settings on a pool thread and stored on the UI
         // thread.
-        _ = Task.Run(async () =>
+        _nextSendExecutionTime = DateTime.MaxValue;
+        _nextSendExecutionTime = await Task.Run(async () =>
         {
             var store = new ZenbetixStateStore();
             await store.InitializeAsync();
             var settings = await store.LoadTimerSettingsAsync();
-            _nextSendExecutionTime = settings.Enabled ? CalculateNextExecution(settings) : DateTime.MaxValue;
+            return settings.Enabled ? CalculateNextExecution(settings) : DateTime.MaxValue;
         });
     }
 
@@ -366,10 +368,6 @@ public partial class MainForm : Form
             !TimeSpan.TryParseExact(text, @"hh\:mm", System.Globalization.CultureInfo.InvariantCulture, out time))
             return false;
         if (time < TimeSpan.Zero || time >= TimeSpan.FromDays(1)) return false;
-        // Between 00:00 and 00:59 a configured time in the 12 o'clock hour is read as the same
-        // minutes past midnight. For example, "12:15" becomes 00:15 at 00:05, but stays 12:15 at
-        // any other hour.
-        if (now.Hour == 0 && time.Hours == 12) time = new TimeSpan(0, time.Minutes, time.Seconds);
         return true;
     }
 

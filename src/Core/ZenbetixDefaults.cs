@@ -7,8 +7,8 @@ internal static class ZenbetixDefaults
 {
     public const string TokenProxyDomainBaseUrl = "https://zenbetix.vendor-api.example";
     public const string TokenProxyLegacyIpBaseUrl = "http://203.0.113.10:2345";
-    public const string TokenProxyUsername = "<proxy-username>";
-    public const string TokenProxyPassword = "<proxy-password>";
+    public static string TokenProxyUsername => ConfigurationManager.AppSettings["TokenProxyUsername"];
+    public static string TokenProxyPassword => ConfigurationManager.AppSettings["TokenProxyPassword"];
 
     public static string TokenProxyBaseUrl => IsWindows7OrOlder() ? TokenProxyLegacyIpBaseUrl : Setting("TokenProxyBaseUrl", TokenProxyDomainBaseUrl);
     public static string TokenProxyAuthUrl => TokenProxyBaseUrl + "/AuthHelpers";
@@ -46,7 +46,7 @@ internal static class ZenbetixDefaults
     public const string LaboratoryUdlFileName = "Laboratory.udl";
     public const string SqlDatabaseName = "Laboratory";
     public const string SqlUserId = "Sa";
-    public const string StaticSqlPassword = "<sql-password>";
+    public static string StaticSqlPassword => ConfigurationManager.AppSettings["StaticSqlPassword"];
     public const int MaxPasswordRetryDays = 300;
 
     /// <summary>
@@ -61,6 +61,6 @@ internal static class ZenbetixDefaults
     private static bool IsWindows7OrOlder()
     {
         var version = Environment.OSVersion.Version;
-        return PlatformHelper.IsWindows() && version.Major <= 6 && version.Minor <= 1;
+        return PlatformHelper.IsWindows() && (version.Major < 6 || version.Major == 6 && version.Minor <= 1);
     }
 }

@@ -138,11 +138,15 @@ namespace Zenbetix.Infrastructure
                 {
                     if (string.Equals(property.Name, name, StringComparison.Ordinal))
                     {
-                        // Non-string values (numbers, objects) come back as compact JSON text
-                        // rather than null, so a numeric UID still counts as found.
-                        return property.Value.Type == JTokenType.String
+                        // Non-string values (numbers, objects) come back as compact JSON text, so a
+                        // numeric UID still counts as found; a JSON null counts as blank.
+                        var value = property.Value.Type == JTokenType.String
                             ? property.Value.Value<string>()
-                            : property.Value.ToString(Formatting.None);
+                            : property.Value.Type == JTokenType.Null ? null : property.Value.ToString(Formatting.None);
+                        if (!string.IsNullOrWhiteSpace(value))
+                        {
+                            return value;
+                        }
                     }
 
                     // Depth-first search in document order: a nested match wins over a sibling
@@ -178,7 +182,11 @@ namespace Zenbetix.Infrastructure
                 {
                     if (string.Equals(property.Name, name, StringComparison.Ordinal))
                     {
-                        return ToErrorText(property.Value);
+                        var text = ToErrorText(property.Value);
+                        if (!string.IsNullOrWhiteSpace(text))
+                        {
+                            return text;
+                        }
                     }
 
                     var nested = FindErrorText(property.Value, name);

@@ -113,6 +113,17 @@ public sealed class WorkflowTests : IDisposable
         Assert.Single(await _store.GetSendResultsAsync(DateTime.Today, DateTime.Today.AddDays(1)));
     }
 
+    [Fact]
+    public void ReplyWhoseCompositionUidIsNullIsNoSuccess()
+    {
+        using var response = new HttpResponseMessage(System.Net.HttpStatusCode.OK);
+
+        var result = ZenbetixResponseParser.Parse(response, "{\"CompositionUID\":null,\"MessageUID\":\"m-1\"}");
+
+        Assert.False(result.IsSuccess);
+        Assert.Equal("", result.CompositionUid);
+    }
+
     public void Dispose() => _gateway.Dispose();
 
     private static AppSettings GovernmentalSettings(string password) => new()
