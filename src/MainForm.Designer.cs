@@ -37,7 +37,7 @@ partial class MainForm
         this.startButton = new System.Windows.Forms.Button();
         this.settingsButton = new System.Windows.Forms.Button();
         this.reportsButton = new System.Windows.Forms.Button();
-        this.metadataGroupBox = new System.Windows.Forms.GroupBox();
+        this.sendStatusGroupBox = new System.Windows.Forms.GroupBox();
         this.processProgressBar = new System.Windows.Forms.ProgressBar();
         this.successLabel = new System.Windows.Forms.Label();
         this.successValueLabel = new System.Windows.Forms.Label();
@@ -63,21 +63,21 @@ partial class MainForm
         this.updateBlinkTimer = new System.Windows.Forms.Timer(this.components);
         this.messageCheckTimer = new System.Windows.Forms.Timer(this.components);
         this.warningMarqueeTimer = new System.Windows.Forms.Timer(this.components);
-        this.groupBox1 = new System.Windows.Forms.GroupBox();
+        this.monthlyPercentGroupBox = new System.Windows.Forms.GroupBox();
         this.percentMoreInfo = new System.Windows.Forms.LinkLabel();
         this.monthlySendPercent = new System.Windows.Forms.Label();
         this.versionLabel = new System.Windows.Forms.Label();
-        this.label1 = new System.Windows.Forms.Label();
+        this.companyNameLabel = new System.Windows.Forms.Label();
         this.warningPanel = new System.Windows.Forms.Panel();
         this.warningMessageLabel = new System.Windows.Forms.Label();
-        this.label2 = new System.Windows.Forms.Label();
+        this.footerSeparatorLabel = new System.Windows.Forms.Label();
         this.onlineSupport = new System.Windows.Forms.LinkLabel();
         this.fromDateInput = new Zenbetix.UI.PersianDateInput();
         this.toDateInput = new Zenbetix.UI.PersianDateInput();
-        this.metadataGroupBox.SuspendLayout();
+        this.sendStatusGroupBox.SuspendLayout();
         this.sendGroupBox.SuspendLayout();
         this.autoSendGroupBox.SuspendLayout();
-        this.groupBox1.SuspendLayout();
+        this.monthlyPercentGroupBox.SuspendLayout();
         this.warningPanel.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -149,26 +149,26 @@ partial class MainForm
         this.reportsButton.UseVisualStyleBackColor = true;
         this.reportsButton.Click += new System.EventHandler(this.reportsButton_Click);
         // 
-        // metadataGroupBox
+        // sendStatusGroupBox
         // 
-        this.metadataGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.metadataGroupBox.Controls.Add(this.processProgressBar);
-        this.metadataGroupBox.Controls.Add(this.successLabel);
-        this.metadataGroupBox.Controls.Add(this.successValueLabel);
-        this.metadataGroupBox.Controls.Add(this.processedLabel);
-        this.metadataGroupBox.Controls.Add(this.failedLabel);
-        this.metadataGroupBox.Controls.Add(this.processedValueLabel);
-        this.metadataGroupBox.Controls.Add(this.failedValueLabel);
-        this.metadataGroupBox.Controls.Add(this.totalLabel);
-        this.metadataGroupBox.Controls.Add(this.totalValueLabel);
-        this.metadataGroupBox.Location = new System.Drawing.Point(12, 133);
-        this.metadataGroupBox.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-        this.metadataGroupBox.Name = "metadataGroupBox";
-        this.metadataGroupBox.Padding = new System.Windows.Forms.Padding(10, 7, 10, 7);
-        this.metadataGroupBox.Size = new System.Drawing.Size(372, 113);
-        this.metadataGroupBox.TabIndex = 3;
-        this.metadataGroupBox.TabStop = false;
-        this.metadataGroupBox.Text = "وضعیت ارسال";
+        this.sendStatusGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+        this.sendStatusGroupBox.Controls.Add(this.processProgressBar);
+        this.sendStatusGroupBox.Controls.Add(this.successLabel);
+        this.sendStatusGroupBox.Controls.Add(this.successValueLabel);
+        this.sendStatusGroupBox.Controls.Add(this.processedLabel);
+        this.sendStatusGroupBox.Controls.Add(this.failedLabel);
+        this.sendStatusGroupBox.Controls.Add(this.processedValueLabel);
+        this.sendStatusGroupBox.Controls.Add(this.failedValueLabel);
+        this.sendStatusGroupBox.Controls.Add(this.totalLabel);
+        this.sendStatusGroupBox.Controls.Add(this.totalValueLabel);
+        this.sendStatusGroupBox.Location = new System.Drawing.Point(12, 133);
+        this.sendStatusGroupBox.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+        this.sendStatusGroupBox.Name = "sendStatusGroupBox";
+        this.sendStatusGroupBox.Padding = new System.Windows.Forms.Padding(10, 7, 10, 7);
+        this.sendStatusGroupBox.Size = new System.Drawing.Size(372, 113);
+        this.sendStatusGroupBox.TabIndex = 3;
+        this.sendStatusGroupBox.TabStop = false;
+        this.sendStatusGroupBox.Text = "وضعیت ارسال";
         // 
         // processProgressBar
         // 
@@ -413,17 +413,17 @@ partial class MainForm
         this.warningMarqueeTimer.Interval = 30;
         this.warningMarqueeTimer.Tick += new System.EventHandler(this.warningMarqueeTimer_Tick);
         // 
-        // groupBox1
+        // monthlyPercentGroupBox
         // 
-        this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.groupBox1.Controls.Add(this.percentMoreInfo);
-        this.groupBox1.Controls.Add(this.monthlySendPercent);
-        this.groupBox1.Location = new System.Drawing.Point(390, 133);
-        this.groupBox1.Name = "groupBox1";
-        this.groupBox1.Size = new System.Drawing.Size(156, 113);
-        this.groupBox1.TabIndex = 4;
-        this.groupBox1.TabStop = false;
-        this.groupBox1.Text = "تخمین درصد ارسال ماهانه";
+        this.monthlyPercentGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+        this.monthlyPercentGroupBox.Controls.Add(this.percentMoreInfo);
+        this.monthlyPercentGroupBox.Controls.Add(this.monthlySendPercent);
+        this.monthlyPercentGroupBox.Location = new System.Drawing.Point(390, 133);
+        this.monthlyPercentGroupBox.Name = "monthlyPercentGroupBox";
+        this.monthlyPercentGroupBox.Size = new System.Drawing.Size(156, 113);
+        this.monthlyPercentGroupBox.TabIndex = 4;
+        this.monthlyPercentGroupBox.TabStop = false;
+        this.monthlyPercentGroupBox.Text = "تخمین درصد ارسال ماهانه";
         // 
         // percentMoreInfo
         // 
@@ -457,16 +457,16 @@ partial class MainForm
         this.versionLabel.Text = "نگارش 2.0";
         this.versionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
         // 
-        // label1
+        // companyNameLabel
         // 
-        this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.label1.AutoSize = true;
-        this.label1.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
-        this.label1.Location = new System.Drawing.Point(12, 494);
-        this.label1.Name = "label1";
-        this.label1.Size = new System.Drawing.Size(100, 14);
-        this.label1.TabIndex = 9;
-        this.label1.Text = "شرکت نمونه";
+        this.companyNameLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+        this.companyNameLabel.AutoSize = true;
+        this.companyNameLabel.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+        this.companyNameLabel.Location = new System.Drawing.Point(12, 494);
+        this.companyNameLabel.Name = "companyNameLabel";
+        this.companyNameLabel.Size = new System.Drawing.Size(100, 14);
+        this.companyNameLabel.TabIndex = 9;
+        this.companyNameLabel.Text = "شرکت نمونه";
         // 
         // warningPanel
         // 
@@ -492,14 +492,14 @@ partial class MainForm
         this.warningMessageLabel.TabIndex = 0;
         this.warningMessageLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
         // 
-        // label2
+        // footerSeparatorLabel
         // 
-        this.label2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.label2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.label2.Location = new System.Drawing.Point(12, 488);
-        this.label2.Name = "label2";
-        this.label2.Size = new System.Drawing.Size(534, 1);
-        this.label2.TabIndex = 12;
+        this.footerSeparatorLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+        this.footerSeparatorLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+        this.footerSeparatorLabel.Location = new System.Drawing.Point(12, 488);
+        this.footerSeparatorLabel.Name = "footerSeparatorLabel";
+        this.footerSeparatorLabel.Size = new System.Drawing.Size(534, 1);
+        this.footerSeparatorLabel.TabIndex = 12;
         // 
         // onlineSupport
         // 
@@ -544,15 +544,15 @@ partial class MainForm
         this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(558, 516);
-        this.Controls.Add(this.label2);
+        this.Controls.Add(this.footerSeparatorLabel);
         this.Controls.Add(this.warningPanel);
         this.Controls.Add(this.versionLabel);
         this.Controls.Add(this.onlineSupport);
-        this.Controls.Add(this.label1);
-        this.Controls.Add(this.groupBox1);
+        this.Controls.Add(this.companyNameLabel);
+        this.Controls.Add(this.monthlyPercentGroupBox);
         this.Controls.Add(this.autoSendGroupBox);
         this.Controls.Add(this.logTextBox);
-        this.Controls.Add(this.metadataGroupBox);
+        this.Controls.Add(this.sendStatusGroupBox);
         this.Controls.Add(this.sendGroupBox);
         this.Controls.Add(this.settingsButton);
         this.Controls.Add(this.btnUpdate);
@@ -571,14 +571,14 @@ partial class MainForm
         this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
         this.Load += new System.EventHandler(this.MainForm_Load);
         this.Resize += new System.EventHandler(this.MainForm_Resize);
-        this.metadataGroupBox.ResumeLayout(false);
-        this.metadataGroupBox.PerformLayout();
+        this.sendStatusGroupBox.ResumeLayout(false);
+        this.sendStatusGroupBox.PerformLayout();
         this.sendGroupBox.ResumeLayout(false);
         this.sendGroupBox.PerformLayout();
         this.autoSendGroupBox.ResumeLayout(false);
         this.autoSendGroupBox.PerformLayout();
-        this.groupBox1.ResumeLayout(false);
-        this.groupBox1.PerformLayout();
+        this.monthlyPercentGroupBox.ResumeLayout(false);
+        this.monthlyPercentGroupBox.PerformLayout();
         this.warningPanel.ResumeLayout(false);
         this.warningPanel.PerformLayout();
         this.ResumeLayout(false);
@@ -597,7 +597,7 @@ partial class MainForm
     private System.Windows.Forms.Button startButton;
     private System.Windows.Forms.Button settingsButton;
     private System.Windows.Forms.Button reportsButton;
-    private System.Windows.Forms.GroupBox metadataGroupBox;
+    private System.Windows.Forms.GroupBox sendStatusGroupBox;
     private System.Windows.Forms.Label totalLabel;
     private System.Windows.Forms.Label processedLabel;
     private System.Windows.Forms.Label successLabel;
@@ -621,13 +621,13 @@ partial class MainForm
     private System.Windows.Forms.Timer messageCheckTimer;
     private System.Windows.Forms.Timer warningMarqueeTimer;
     private System.Windows.Forms.Button btnUpdate;
-    private System.Windows.Forms.GroupBox groupBox1;
+    private System.Windows.Forms.GroupBox monthlyPercentGroupBox;
     private System.Windows.Forms.LinkLabel percentMoreInfo;
     private System.Windows.Forms.Label monthlySendPercent;
     private System.Windows.Forms.Label versionLabel;
-    private System.Windows.Forms.Label label1;
+    private System.Windows.Forms.Label companyNameLabel;
     private System.Windows.Forms.Panel warningPanel;
     private System.Windows.Forms.Label warningMessageLabel;
-    private System.Windows.Forms.Label label2;
+    private System.Windows.Forms.Label footerSeparatorLabel;
     private System.Windows.Forms.LinkLabel onlineSupport;
 }

@@ -131,7 +131,7 @@ namespace Zenbetix.UI
             time3TextBox = new System.Windows.Forms.MaskedTextBox();
             daysBackNumericUpDown = new System.Windows.Forms.NumericUpDown();
             saveButton = new System.Windows.Forms.Button();
-            label1 = new System.Windows.Forms.Label();
+            daysBackUnitLabel = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(daysBackNumericUpDown)).BeginInit();
             SuspendLayout();
             // 
@@ -258,15 +258,15 @@ namespace Zenbetix.UI
             saveButton.UseVisualStyleBackColor = true;
             saveButton.Click += new System.EventHandler(this.saveButton_Click);
             // 
-            // label1
+            // daysBackUnitLabel
             // 
-            label1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
-            label1.AutoSize = true;
-            label1.Location = new System.Drawing.Point(159, 122);
-            label1.Name = "label1";
-            label1.Size = new System.Drawing.Size(42, 14);
-            label1.TabIndex = 8;
-            label1.Text = "روز قبل";
+            daysBackUnitLabel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            daysBackUnitLabel.AutoSize = true;
+            daysBackUnitLabel.Location = new System.Drawing.Point(159, 122);
+            daysBackUnitLabel.Name = "daysBackUnitLabel";
+            daysBackUnitLabel.Size = new System.Drawing.Size(42, 14);
+            daysBackUnitLabel.TabIndex = 8;
+            daysBackUnitLabel.Text = "روز قبل";
             // 
             // TimerSettingsForm
             // 
@@ -280,7 +280,7 @@ namespace Zenbetix.UI
             Controls.Add(time2TextBox);
             Controls.Add(time1TextBox);
             Controls.Add(filterComboBox);
-            Controls.Add(label1);
+            Controls.Add(daysBackUnitLabel);
             Controls.Add(daysBackLabel);
             Controls.Add(time3Label);
             Controls.Add(time2Label);
@@ -314,7 +314,7 @@ namespace Zenbetix.UI
         private MaskedTextBox time3TextBox;
         private NumericUpDown daysBackNumericUpDown;
         private Button saveButton;
-        private Label label1;
+        private Label daysBackUnitLabel;
         private IContainer components = null;
 
         #endregion
