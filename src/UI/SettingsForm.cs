@@ -85,8 +85,7 @@ internal sealed partial class SettingsForm : Form
 
     private void openSiamWebsite_Click(object? sender, EventArgs e)
     {
-        var url = "https://siam.behdasht.gov.ir/";
-        Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+        Process.Start(new ProcessStartInfo { FileName = "https://siam.behdasht.gov.ir/", UseShellExecute = true });
     }
 
     /// <summary>
